@@ -142,6 +142,8 @@ public class Manager : MonoBehaviour {
 
 		this.resultPlateObj = GameObject.Find ("ResultPlateObj");
 
+		this.sprinclerObj = Resources.Load ("Prefab/coin") as GameObject;
+
 		this.logTextObj = new Text[17,4];
 
 		// logオブジェクトの生成
