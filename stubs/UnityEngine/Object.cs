@@ -7,8 +7,8 @@ using System.Collections.Generic;
 namespace UnityEngine {
 
 	public class Object {
-		static int lastId;
-		internal readonly int id = ++lastId;
+		internal static int lastId;
+		internal int id = ++lastId;
 		internal bool destroyed;
 
 		public virtual string name { get; set; }
@@ -161,6 +161,7 @@ namespace UnityEngine {
 		// A copy for Instantiate: field values copied, the engine's own state fresh.
 		internal virtual Component CopyTo (GameObject owner) {
 			Component c = (Component)MemberwiseClone ();
+			c.id = ++lastId;
 			c.gameObject = owner;
 			return c;
 		}

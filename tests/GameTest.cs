@@ -1,0 +1,67 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+// Each test starts a new scene with its own save folder and drives it with the example's commands.
+public abstract class GameTest : IDisposable {
+
+	protected readonly string save = Path.Combine (Path.GetTempPath (), "game-test-" + Guid.NewGuid ().ToString ("N"));
+
+	protected GameTest () {
+		Restart ();
+	}
+
+	// Starts the game again on the same save; returns what the start printed.
+	protected string Restart () {
+		StringWriter output = new StringWriter ();
+		Console.SetOut (output);
+		Host.Start (save);
+		return output.ToString ();
+	}
+
+	// Runs the commands; returns what they printed.
+	protected static string Run (params string[] commands) {
+		StringWriter output = new StringWriter ();
+		Console.SetOut (output);
+		foreach (string command in commands) {
+			Host.Run (command);
+		}
+		return output.ToString ();
+	}
+
+	protected static string ToMenu () {
+		return Run ("wait 1.2", "tap 400 640");
+	}
+
+	// Starts an easy round and waits for the first bundle to lie on the floor.
+	protected static string StartEasy () {
+		return ToMenu () + Run ("click SceneChangeGameBtn", "click GameModeEasyStart", "wait 4");
+	}
+
+	// Takes the bundle lying on the floor at (-2, -4.55) and lets it go at pixel (x, y).
+	protected static string Drop (int x, int y) {
+		return Run ("down 200 185", "move " + x + " " + y, "up", "wait 2");
+	}
+
+	protected static GameObject Object (string path) {
+		return Engine.Scene ().Find (go => Host.Path (go) == path);
+	}
+
+	protected static string Text (string path) {
+		return Object (path).GetComponent<Text> ().text;
+	}
+
+	protected static T Manager<T> () where T : Component {
+		return GameObject.Find (typeof (T).Name).GetComponent<T> ();
+	}
+
+	public void Dispose () {
+		if (Directory.Exists (save)) {
+			Directory.Delete (save, true);
+		}
+	}
+}
