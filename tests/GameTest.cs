@@ -25,11 +25,13 @@ public abstract class GameTest : IDisposable {
 
 	// Runs the commands; returns what they printed.
 	protected static string Run (params string[] commands) {
+		return Capture (() => Array.ForEach (commands, command => Host.Run (command)));
+	}
+
+	protected static string Capture (Action action) {
 		StringWriter output = new StringWriter ();
 		Console.SetOut (output);
-		foreach (string command in commands) {
-			Host.Run (command);
-		}
+		action ();
 		return output.ToString ();
 	}
 
