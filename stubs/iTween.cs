@@ -74,7 +74,6 @@ public class iTween : MonoBehaviour {
 		iTween tween = target.AddComponent<iTween> ();
 		tween.kind = kind;
 		tween.from = start;
-		tween.to = start;
 		if (args.ContainsKey ("time")) {
 			tween.duration = Convert.ToSingle (args ["time"]);
 		}
@@ -84,16 +83,9 @@ public class iTween : MonoBehaviour {
 		if (args.ContainsKey ("looptype")) {
 			tween.loop = (LoopType)args ["looptype"];
 		}
-		float turn = kind == Kind.Rotate ? 360f : 1f;
-		if (args.ContainsKey ("x")) {
-			tween.to.x = kind == Kind.Rotate ? start.x + Convert.ToSingle (args ["x"]) * turn : Convert.ToSingle (args ["x"]);
-		}
-		if (args.ContainsKey ("y")) {
-			tween.to.y = kind == Kind.Rotate ? start.y + Convert.ToSingle (args ["y"]) * turn : Convert.ToSingle (args ["y"]);
-		}
-		if (args.ContainsKey ("z")) {
-			tween.to.z = kind == Kind.Rotate ? start.z + Convert.ToSingle (args ["z"]) * turn : Convert.ToSingle (args ["z"]);
-		}
+		Func<string, float, float> end = (axis, at) => !args.ContainsKey (axis) ? at
+			: kind == Kind.Rotate ? at + Convert.ToSingle (args [axis]) * 360f : Convert.ToSingle (args [axis]);
+		tween.to = new Vector3 (end ("x", start.x), end ("y", start.y), end ("z", start.z));
 		if (kind == Kind.Fade) {
 			tween.alpha = Convert.ToSingle (args ["alpha"]);
 			tween.fading = new List<KeyValuePair<Component, float>> ();
