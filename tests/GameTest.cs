@@ -49,6 +49,11 @@ public abstract class GameTest : IDisposable {
 		return Run ("down 200 185", "move " + x + " " + y, "up", "wait 2");
 	}
 
+	// Lets the bundle on the floor fall through the gap between floor and bar: the round ends.
+	protected static string EndRound () {
+		return Run ("down 200 185", "move 400 600", "up", "wait 3");
+	}
+
 	protected static GameObject Object (string path) {
 		return Engine.Scene ().Find (go => Host.Path (go) == path);
 	}

@@ -8,11 +8,6 @@ public class MiniGameTests : GameTest {
 		return GameObject.FindGameObjectsWithTag (tag).Length;
 	}
 
-	// Lets the bundle on the floor fall through the gap between floor and bar.
-	static string EndRound () {
-		return Run ("down 200 185", "move 400 600", "up", "wait 3");
-	}
-
 	[Fact]
 	public void ModeStartsAfterReadyGoAndSpawnsAtItsPace () {
 		ToMenu ();

@@ -55,7 +55,8 @@ public class SaveTests : GameTest {
 	[Fact]
 	public void ShareTakesAScreenshotPostsAndPaysOnce () {
 		StartEasy ();
-		string share = Run ("down 200 185", "move 400 600", "up", "wait 3", "click ShareStart", "click ShareStart", "wait 1");
+		EndRound ();
+		string share = Run ("click ShareStart", "click ShareStart", "wait 1");
 		string shot = save + "/screenShot.png";
 		Assert.True (System.IO.File.Exists (shot));
 		Assert.Contains ("share: Twitter | 0円の預金残高見たことあ～る？ #毎日が給料日  | Android版:https://play.example/store/apps/details?id=com.samplestudio.game iOS版:https://apps.example/jp/app/id0000000001 | " + shot, share);
