@@ -383,6 +383,7 @@ public class GameManager : MonoBehaviour
 
 		//パワーカウントを初期化
 		PowerWaitSet ();
+		PowerNumTextRefresh ();
 
 		//●を生成
 		PowerBombInstantiate ();

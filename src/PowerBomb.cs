@@ -28,7 +28,7 @@ public class PowerBomb : MonoBehaviour {
 			instTxtObj.transform.position = new Vector2 ( col.transform.position.x, col.transform.position.y * 10 ) ;
 			instTxtObj.transform.SetParent (manager.gameSceneObj.transform, false);
 			instTxtObj.GetComponent<UnityEngine.UI.Text> ().text = "＋" + manager.shopManager.NumberKanjiWrite (addNum);
-			float flyPower = scoreRate / 2;
+			float flyPower = scoreRate / 2f;
 			if (flyPower > 10) {
 				flyPower = 10;
 			}

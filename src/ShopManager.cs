@@ -241,12 +241,11 @@ public class ShopManager : MonoBehaviour {
 		for (int i = 0; i < manager.stockIdList.Length; i++) {
 			if (manager.stockIdList[i] == entityGoodsList.sheets[0].list [goodsCateSelectList [goodsSelectNum]].ID ) {
 				long price = (long)entityGoodsList.sheets [0].list [goodsCateSelectList[goodsSelectNum] ].Price;
-				//もし要求金額が持っている金額より高い場合は処理終了
-				if (manager.totalMoney < price) {
+				//もし要求金額が持っている金額より高い場合、または所有数が上限の場合は処理終了
+				if (manager.totalMoney < price || manager.stockNumList [i] >= 99) {
 					return;
 				}
 				manager.TotalMoneyAddRefresh (- price);
-				// Stock is capped at 99, but the price is still deducted once the cap is reached.
 				if ( manager.stockNumList [i] < 99 ){
 					manager.stockNumList [i]++;
 					manager.logManager.GoodsTtlCount (price);

@@ -90,12 +90,13 @@ public class ShopTests : GameTest {
 	}
 
 	[Fact]
-	public void StockStopsAtNinetyNineWhilePriceIsStillTaken () {
+	public void StockStopsAtNinetyNineAndNothingIsTaken () {
 		ShopWithIncome ();
 		Manager<Manager> ().stockNumList [0] = 99;
 		Run ("click Plate_0_0/Check_Button", "click BuyGoodsBtn", "wait 0.5");
-		Assert.Equal ("所有数:99/99", Text ("ShopScene/PlateManageObj_1/Plate_0_0/Stock_Text"));
-		Assert.Equal ("800万円", Text ("HeaderObj/TotalMoneyNum_Text"));
+		Assert.True (Object ("ShopScene/Window_Check").activeSelf);
+		Assert.Equal (99, Manager<Manager> ().stockNumList [0]);
+		Assert.Equal ("900万円", Text ("HeaderObj/TotalMoneyNum_Text"));
 		Assert.Equal ("0円", Text ("LogScene/GoodsTtl_Text"));
 	}
 
