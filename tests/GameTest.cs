@@ -17,10 +17,7 @@ public abstract class GameTest : IDisposable {
 
 	// Starts the game again on the same save; returns what the start printed.
 	protected string Restart () {
-		StringWriter output = new StringWriter ();
-		Console.SetOut (output);
-		Host.Start (save);
-		return output.ToString ();
+		return Capture (() => Host.Start (save));
 	}
 
 	// Runs the commands; returns what they printed.
