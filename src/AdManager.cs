@@ -41,12 +41,12 @@ public class AdManager : MonoBehaviour
 	public void AdGoogleLoad ()
 	{
 		//Imobile
-		IMobileSdkAdsUnityPlugin.registerInline(""+IMOBILE_BANNER_PID+"", ""+IMOBILE_BANNER_MID+"", IMOBILE_BANNER_SID);
+		IMobileSdkAdsUnityPlugin.registerInline(IMOBILE_BANNER_PID, IMOBILE_BANNER_MID, IMOBILE_BANNER_SID);
 		// Each spot is started before show is called on it, and the banner is placed
 		// bottom-centre.
 		IMobileSdkAdsUnityPlugin.start(IMOBILE_BANNER_SID);
 		IMobileSdkAdsUnityPlugin.show(IMOBILE_BANNER_SID, IMobileSdkAdsUnityPlugin.AdType.Banner, IMobileSdkAdsUnityPlugin.AdAlignPosition.Center, IMobileSdkAdsUnityPlugin.AdValignPosition.Bottom, true);
-		IMobileSdkAdsUnityPlugin.registerFullScreen(""+IMOBILE_INTERSTITIAL_PID+"", ""+IMOBILE_INTERSTITIAL_MID+"", IMOBILE_INTERSTITIAL_SID);
+		IMobileSdkAdsUnityPlugin.registerFullScreen(IMOBILE_INTERSTITIAL_PID, IMOBILE_INTERSTITIAL_MID, IMOBILE_INTERSTITIAL_SID);
 		// Callbacks from the plugin are routed by GameObject name, so renaming this object stops
 		// them reaching it.
 		IMobileSdkAdsUnityPlugin.addObserver(gameObject.name);
@@ -60,10 +60,10 @@ public class AdManager : MonoBehaviour
 	public void AdAppleLoad()
 	{
 		//Imobile
-		IMobileSdkAdsUnityPlugin.registerInline(""+IMOBILE_BANNER_PID_APPLE+"", ""+IMOBILE_BANNER_MID_APPLE+"", IMOBILE_BANNER_SID_APPLE);
+		IMobileSdkAdsUnityPlugin.registerInline(IMOBILE_BANNER_PID_APPLE, IMOBILE_BANNER_MID_APPLE, IMOBILE_BANNER_SID_APPLE);
 		IMobileSdkAdsUnityPlugin.start(IMOBILE_BANNER_SID_APPLE);
 		IMobileSdkAdsUnityPlugin.show(IMOBILE_BANNER_SID_APPLE, IMobileSdkAdsUnityPlugin.AdType.Banner, IMobileSdkAdsUnityPlugin.AdAlignPosition.Center, IMobileSdkAdsUnityPlugin.AdValignPosition.Bottom, true);
-		IMobileSdkAdsUnityPlugin.registerFullScreen(""+IMOBILE_INTERSTITIAL_PID_APPLE+"", ""+IMOBILE_INTERSTITIAL_MID_APPLE+"", IMOBILE_INTERSTITIAL_SID_APPLE);
+		IMobileSdkAdsUnityPlugin.registerFullScreen(IMOBILE_INTERSTITIAL_PID_APPLE, IMOBILE_INTERSTITIAL_MID_APPLE, IMOBILE_INTERSTITIAL_SID_APPLE);
 		IMobileSdkAdsUnityPlugin.addObserver(gameObject.name);
 		IMobileSdkAdsUnityPlugin.start(IMOBILE_INTERSTITIAL_SID_APPLE);
 
