@@ -201,7 +201,7 @@ public class Manager : MonoBehaviour {
 		// Time spent on the title scene never counts toward the income timer.
 		if (this.sceneID != 0) {
 			//アプリ起動時間を計算
-			this.appTimer += 1.0f * Time.deltaTime;
+			this.appTimer += Time.deltaTime;
 			// Each full second of play feeds exactly 1 into the countdown; any fraction past 1
 			// second is dropped.
 			if (this.appTimer >= 1.0f) {
@@ -504,8 +504,6 @@ public class Manager : MonoBehaviour {
 
 		String dateStr = tmpYear + "." + tmpMonth + "." + tmpDay;
 
-		String payStr = paytxt;
-		String revnueStr = revtxt;
 		String depositStr = "*" + String.Format ("{0:#,0}", depositMoney);
 
 		int lineNum = -1;
@@ -535,7 +533,7 @@ public class Manager : MonoBehaviour {
 
 		// LogWriter splits each entry on '_' and expects exactly four fields, so the pay and
 		// revenue texts must contain no '_'.
-		this.logTextMess [lineNum] = dateStr + "_" + payStr + "_" + revnueStr + "_" + depositStr;
+		this.logTextMess [lineNum] = dateStr + "_" + paytxt + "_" + revtxt + "_" + depositStr;
 
 
 		this.LogWriter ();
@@ -832,8 +830,7 @@ public class Manager : MonoBehaviour {
 	/// グラバナ
 	/// </summary>
 	public void GraphiteBannerBtn(){
-		String str = graphiteGoogleURL;
-		Application.OpenURL (str);
+		Application.OpenURL (graphiteGoogleURL);
 	}
 
 
@@ -841,16 +838,14 @@ public class Manager : MonoBehaviour {
 	/// 姉妹バナ
 	/// </summary>
 	public void GraphiteSisterApBannerBtn(){
-		String str = sisterGameURL;
-		Application.OpenURL (str);
+		Application.OpenURL (sisterGameURL);
 	}
 
 	/// <summary>
 	/// レビュー
 	/// </summary>
 	public void ReviewBtn(){
-		String str = gameGoogleURL;
-		Application.OpenURL (str);
+		Application.OpenURL (gameGoogleURL);
 	}
 
 	/// <summary>
