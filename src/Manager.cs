@@ -269,15 +269,12 @@ public class Manager : MonoBehaviour {
 
 		/* -- 収支ログ関係 -- */
 
-		string logStr = string.Empty;
-
 		string strSave = PlayerPrefs.GetString ("totallog", System.Convert.ToBase64String (System.Text.Encoding.Unicode.GetBytes ("||||||||||||||||")));
-		logStr = System.Text.Encoding.Unicode.GetString (System.Convert.FromBase64String (strSave));
+		string logStr = System.Text.Encoding.Unicode.GetString (System.Convert.FromBase64String (strSave));
 
-		this.logTextMess = new string[17];
-		// Split replaces the 17-slot array with whatever Split returns. The default holds 16
-		// separators and so yields 17 empty entries; a saved string with fewer separators gives a
-		// shorter array, and the 17-step loops that index it would throw.
+		// The array is whatever Split returns. The default holds 16 separators and so yields 17
+		// empty entries; a saved string with fewer separators gives a shorter array, and the
+		// 17-step loops that index it would throw.
 		this.logTextMess = logStr.Split ('|');
 
 		this.LogWriter ();
