@@ -481,11 +481,9 @@ public class GameManager : MonoBehaviour
 		//データのセーブ
 		manager.DataSave ();
 
-		// moneyNum is still gross here, so the line spoken is the pre-tax amount.
-		long addMoneyNum = moneyNum;
-
 		//台詞の記載
-		string mnNum = manager.shopManager.NumberKanjiWrite (addMoneyNum);
+		// moneyNum is still gross here, so the line spoken is the pre-tax amount.
+		string mnNum = manager.shopManager.NumberKanjiWrite (moneyNum);
 
 		manager.NaviWordAct (mnNum + "のお振込み！ありがとうございました～！");
 

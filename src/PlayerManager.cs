@@ -77,8 +77,7 @@ public class PlayerManager : MonoBehaviour {
 			//--タップエフェクト--//
 			if (Input.GetMouseButtonDown (0)) {
 
-				Vector2 tapEffPos = new Vector2( tapVector.x, tapVector.y );
-				GameObject tapCircle = Instantiate (this.tapCircleObj, tapEffPos, transform.rotation) as GameObject;
+				GameObject tapCircle = Instantiate (this.tapCircleObj, this.tapVector, transform.rotation) as GameObject;
 				Destroy (tapCircle, 0.1f);
 			}
 			//--タップエフェクト--//

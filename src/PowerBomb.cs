@@ -32,7 +32,7 @@ public class PowerBomb : MonoBehaviour {
 			if (flyPower > 10) {
 				flyPower = 10;
 			}
-			instTxtObj.GetComponent<Rigidbody2D> ().velocity = new Vector2 ( Random.Range( -1.4f, 1.4f), flyPower*1);
+			instTxtObj.GetComponent<Rigidbody2D> ().velocity = new Vector2 ( Random.Range( -1.4f, 1.4f), flyPower);
 			Destroy (instTxtObj,2.0f );
 			manager.gameManager.AddMoneyNum ( addNum );
 			scoreRate++;

@@ -16,7 +16,7 @@ public class ShopManager : MonoBehaviour {
 	public GameObject[] instPlateObj3;
 
 	/// <summary>
-	/// Declared but never read or written in the code shown.
+	/// Declared but never read or written.
 	/// </summary>
 	int[,] goodsSortNum;
 	public GameObject checkWinObj;
@@ -326,8 +326,7 @@ public class ShopManager : MonoBehaviour {
 
 	//商品金額の取得
 	void GoodsPriceInput(GameObject obj, int[] goodsCateList, int listNum){
-		long thisPrice = (long)entityGoodsList.sheets [0].list [goodsCateList [listNum]].Price;
-		obj.GetComponent <UnityEngine.UI.Text>().text = NumberKanjiWrite ( thisPrice );
+		obj.GetComponent <UnityEngine.UI.Text>().text = NumberKanjiWrite ( (long)entityGoodsList.sheets [0].list [goodsCateList [listNum]].Price );
 	}
 
 	/// <summary>
